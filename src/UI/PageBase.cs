@@ -11,10 +11,6 @@ using Melreza.WebStore.Extranet.Web.DataSources;
 using System.Web.UI.HtmlControls;
 using Melreza.WebStore.Extranet.Web.DataSources.ViewModels;
 using Melreza.WebStore.Extranet.Web;
-using Melreza.WebStore.Exceptions;
-using Melreza.WebStore.Extranet.Web.Exceptions;
-using Melreza.WebStore.Extranet.Web.UI.Tools.Cache;
-using Melreza.WebStore.Compatibility.Web.Provider;
 
 namespace Melreza.WebStore.Extranet.Web.UI
 {

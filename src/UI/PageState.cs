@@ -42,6 +42,6 @@ namespace Melreza.WebStore.Extranet.Web.UI
 		/// <summary>
 		/// Page has just been rendered.
 		/// </summary>
-		Rendered = 3
+		Rendered = 6
 	}
 }

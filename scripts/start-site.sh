@@ -1,0 +1,42 @@
+#!/usr/bin/env bash
+# Serves the extranet with fastcgi-mono-server4 behind nginx on 127.0.0.1, in the foreground;
+# both stop when this script ends.
+# Usage: scripts/start-site.sh [web root, default src/]
+# Settings: MELREZA_PORT (site, default 8080), MELREZA_FASTCGI_PORT (default 9000).
+set -euo pipefail
+here="$(cd "$(dirname "$0")/.." && pwd)"
+webroot="$(cd "${1:-$here/src}" && pwd)"
+port="${MELREZA_PORT:-8080}"
+fastcgi_port="${MELREZA_FASTCGI_PORT:-9000}"
+
+[ -f "$here/src/bin/Melreza.WebStore.Extranet.Web.dll" ] || dotnet build "$here/src/Melreza.WebStore.Extranet.Web.csproj"
+"$here/scripts/prepare-db.sh"
+
+run="$(mktemp -d)"
+cat > "$run/nginx.conf" <<CONF
+daemon off;
+pid $run/nginx.pid;
+error_log stderr;
+events {}
+http {
+    access_log off;
+    server {
+        listen 127.0.0.1:$port;
+        root $webroot;
+        location / {
+            fastcgi_pass 127.0.0.1:$fastcgi_port;
+            include /etc/nginx/fastcgi_params;
+            fastcgi_param PATH_INFO "";
+            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+        }
+    }
+}
+CONF
+
+fastcgi-mono-server4 /applications=/:"$webroot"/ /socket=tcp:127.0.0.1:"$fastcgi_port" &
+fastcgi_pid=$!
+nginx -c "$run/nginx.conf" &
+nginx_pid=$!
+trap 'kill "$fastcgi_pid" "$nginx_pid" 2>/dev/null || true; wait || true; rm -rf "$run"' EXIT INT TERM
+echo "Melreza WebStore Extranet on http://127.0.0.1:$port/"
+wait -n "$fastcgi_pid" "$nginx_pid"

@@ -1,0 +1,3 @@
+using System.Web.UI;
+
+[assembly: WebResource("Melreza.WebStore.Extranet.Web.UI.WebControls.ValidationSummary.js", "text/javascript")]
