@@ -9,7 +9,7 @@ webroot="$(cd "${1:-$here/src}" && pwd)"
 port="${MELREZA_PORT:-8080}"
 fastcgi_port="${MELREZA_FASTCGI_PORT:-9000}"
 
-[ -f "$here/src/bin/Melreza.WebStore.Extranet.Web.dll" ] || dotnet build "$here/src/Melreza.WebStore.Extranet.Web.csproj"
+dotnet build -nologo -v quiet "$here/src/Melreza.WebStore.Extranet.Web.csproj" >&2
 "$here/scripts/prepare-db.sh"
 
 run="$(mktemp -d)"
