@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Serves the extranet with fastcgi-mono-server4 behind nginx on 127.0.0.1, in the foreground;
-# both stop when this script ends.
+# both stop when this script ends. The site is a folder of links to the entries of the web root
+# and of stubs/ (the stand-ins of outside services, such as the store's sign-in).
 # Usage: scripts/start-site.sh [web root, default src/]
 # Settings: MELREZA_PORT (site, default 8080), MELREZA_FASTCGI_PORT (default 9000).
 set -euo pipefail
@@ -13,6 +14,8 @@ dotnet build -nologo -v quiet "$here/src/Melreza.WebStore.Extranet.Web.csproj" >
 "$here/scripts/prepare-db.sh"
 
 run="$(mktemp -d)"
+mkdir "$run/www"
+ln -s "$webroot"/* "$here"/stubs/* "$run/www/"
 cat > "$run/nginx.conf" <<CONF
 daemon off;
 pid $run/nginx.pid;
@@ -22,7 +25,7 @@ http {
     access_log off;
     server {
         listen 127.0.0.1:$port;
-        root $webroot;
+        root $run/www;
         location / {
             fastcgi_pass 127.0.0.1:$fastcgi_port;
             include /etc/nginx/fastcgi_params;
@@ -33,7 +36,7 @@ http {
 }
 CONF
 
-fastcgi-mono-server4 /applications=/:"$webroot"/ /socket=tcp:127.0.0.1:"$fastcgi_port" &
+fastcgi-mono-server4 /applications=/:"$run/www"/ /socket=tcp:127.0.0.1:"$fastcgi_port" &
 fastcgi_pid=$!
 nginx -c "$run/nginx.conf" &
 nginx_pid=$!

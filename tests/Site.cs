@@ -16,7 +16,8 @@ namespace Melreza.WebStore.Extranet.Web.Tests
 {
     /// <summary>
     /// Starts the site with scripts/start-site.sh over a test web root: the web files and bin/ of
-    /// src/, plus tests/WebRoot (the Demo extension, a sign-in page and pages for the page jobs).
+    /// src/, plus tests/WebRoot (the Demo extension and pages for the page jobs). The script serves
+    /// the sign-in stand-in of stubs/ beside it.
     /// </summary>
     public sealed class Site : IDisposable
     {
@@ -30,7 +31,7 @@ namespace Melreza.WebStore.Extranet.Web.Tests
             string repository = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
             string source = Path.Combine(repository, "src");
             Directory.CreateDirectory(_webRoot);
-            foreach (string part in new[] { "Web.config", "Extensions", "App_Masters", "App_Browsers", "bin" })
+            foreach (string part in new[] { "Web.config", "Global.asax", "Extensions", "App_Masters", "App_Browsers", "bin" })
                 Copy(Path.Combine(source, part), Path.Combine(_webRoot, part));
             Copy(Path.Combine(repository, "tests", "WebRoot"), _webRoot);
             Copy(Path.Combine(_webRoot, "Extensions", "Demo.1.0"), Path.Combine(_webRoot, "Extensions", "Sleepy.1.0"));
