@@ -37,7 +37,7 @@ namespace Melreza.WebStore.Extranet.Web.Tests
         [Fact]
         public void PageStateFollowsTheLifeCycle()
         {
-            Assert.Contains("[trail:PreInit:Initializing,Init:Initializing,InitComplete:Initialized,PreLoad:Loading,Load:Loading,LoadComplete:Loading,PreRender:Rendering,Render:Rendered]",
+            Assert.Contains("[trail:PreInit:Initializing,Init:Initializing,InitComplete:Initialized,PreLoad:Loading,Load:Loading,LoadComplete:Loaded,PreRender:Rendering,Render:Rendered]",
                 Site.Get(_site.NewClient(), "State.aspx"));
         }
 
@@ -116,7 +116,9 @@ namespace Melreza.WebStore.Extranet.Web.Tests
         [Fact]
         public void TreeViewShowsRootsByRootValueAndChildrenByParent()
         {
-            Assert.Contains("[tree:Clothes(Shirts(Linen),Coats),Shoes]", Site.Get(_site.NewClient(), "Tree.aspx"));
+            string page = Site.Get(_site.NewClient(), "Tree.aspx");
+            Assert.Contains("[tree:Clothes(Shirts(Linen),Coats),Shoes]", page);
+            Assert.Contains("[sections:home(faq),legal]", page);
         }
     }
 }

@@ -55,9 +55,8 @@ namespace Melreza.WebStore.Extranet.Web.Exceptions
             // handler and URL are skipped.
             if (HttpContext.Current != null)
             {
-                // Handler can be null early in the pipeline, and then GetType would throw inside
-                // the exception constructor.
-                message.AppendLine("CurrentHandler : " + HttpContext.Current.Handler.GetType().ToString());
+                // Handler can be null early in the pipeline; the line is then left without a type.
+                message.AppendLine("CurrentHandler : " + (HttpContext.Current.Handler != null ? HttpContext.Current.Handler.GetType().ToString() : string.Empty));
                 message.AppendLine("RawUrl : " + HttpContext.Current.Request.RawUrl);
             }
 

@@ -152,8 +152,8 @@ namespace Melreza.WebStore.Extranet.Web.UI
 
         protected override void OnLoadComplete(EventArgs e)
         {
-            // Stays in Loading after load completes; PreRender moves it on to Rendering.
-            PageState = PageState.Loading;
+            // Loaded once load completes; PreRender moves it on to Rendering.
+            PageState = PageState.Loaded;
             base.OnLoadComplete(e);
         }
 

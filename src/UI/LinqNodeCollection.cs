@@ -246,7 +246,7 @@ namespace Melreza.WebStore.Extranet.Web.UI
                 {
                     // At the root only elements whose parent id equals rootValue are yielded; for
                     // example, with rootValue 0 only items whose parent is 0 are listed.
-                    if (_getParentID(ele).Equals(_rootValue) == false)
+                    if (object.Equals(_getParentID(ele), _rootValue) == false)
                     {
                         continue;
                     }

@@ -177,10 +177,8 @@ namespace Melreza.WebStore.Extranet.Web.UI
         protected override void OnLoadComplete(EventArgs e)
         {
             //Set the current page state
-            this.PageState = PageState.Loading;
+            this.PageState = PageState.Loaded;
 
-            // This stays in the Loading state, matching OnPreLoad, so nothing can tell PreLoad and
-            // LoadComplete apart.
             base.OnLoadComplete(e);
         }
 

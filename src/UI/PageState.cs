@@ -25,7 +25,7 @@ namespace Melreza.WebStore.Extranet.Web.UI
 		/// <summary>
 		/// Page is loading.
 		/// </summary>
-		Loading = 4,
+		Loading = 3,
 
 		/// <summary>
 		/// Page has been loaded.

@@ -9,6 +9,13 @@
         public override string ToString() { return Name; }
     }
 
+    class Section
+    {
+        public string Code { get; set; }
+        public string ParentCode { get; set; }
+        public override string ToString() { return Code; }
+    }
+
     protected void Page_Load(object sender, EventArgs e)
     {
         var categories = new[]
@@ -25,6 +32,13 @@
         // A node binds to the LinqNode (Item, Path, Type), whose Item is the category.
         Categories.DataBind();
         Response.Write("[tree:" + Describe(Categories.Nodes) + "]");
+
+        // Reference keys: the roots are the sections without a parent code.
+        var sections = new[] { new Section { Code = "home" }, new Section { Code = "faq", ParentCode = "home" }, new Section { Code = "legal" } };
+        Sections.DataSource = sections.ToHierarchicalEnumerable(s => s.Code, s => s.ParentCode, (string)null);
+        Sections.DataBindings.Add(new TreeNodeBinding { TextField = "Item" });
+        Sections.DataBind();
+        Response.Write("[sections:" + Describe(Sections.Nodes) + "]");
     }
 
     string Describe(TreeNodeCollection nodes)
@@ -35,4 +49,4 @@
         return string.Join(",", parts);
     }
 </script>
-<html><body><form id="TheForm" runat="server"><asp:TreeView ID="Categories" runat="server" /></form></body></html>
+<html><body><form id="TheForm" runat="server"><asp:TreeView ID="Categories" runat="server" /><asp:TreeView ID="Sections" runat="server" /></form></body></html>

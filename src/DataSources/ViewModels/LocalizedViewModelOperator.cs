@@ -40,18 +40,21 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
             where TLocalizedViewModel : ILocalizedViewModel, new()
         {
             TLocalizedViewModel lvmDefaultValue;
-            // Check then insert with no lock; concurrent first calls may each create and store an
+            // Check and insert under one lock, so concurrent first calls store and share one
             // instance.
-            if (_localizedViewModels.ContainsKey(typeof(TLocalizedViewModel)))
+            lock (_localizedViewModels)
             {
-                lvmDefaultValue = (TLocalizedViewModel)(_localizedViewModels[typeof(TLocalizedViewModel)]);
-            }
-            else
-            {
-                // For a reference type default is null, so a new instance is built; for a value
-                // type the default value itself is used.
-                lvmDefaultValue = default(TLocalizedViewModel) != null ? default(TLocalizedViewModel) : new TLocalizedViewModel();
-                _localizedViewModels[typeof(TLocalizedViewModel)] = lvmDefaultValue;
+                if (_localizedViewModels.ContainsKey(typeof(TLocalizedViewModel)))
+                {
+                    lvmDefaultValue = (TLocalizedViewModel)(_localizedViewModels[typeof(TLocalizedViewModel)]);
+                }
+                else
+                {
+                    // For a reference type default is null, so a new instance is built; for a value
+                    // type the default value itself is used.
+                    lvmDefaultValue = default(TLocalizedViewModel) != null ? default(TLocalizedViewModel) : new TLocalizedViewModel();
+                    _localizedViewModels[typeof(TLocalizedViewModel)] = lvmDefaultValue;
+                }
             }
             return lvmDefaultValue;
         }

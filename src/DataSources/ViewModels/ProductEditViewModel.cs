@@ -113,8 +113,7 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
         /// <param name="productId"></param>
         public ProductEditViewModel(Guid merchantId, Guid productId)
         {
-            // Stays null unless both ids are non-empty; Initialize reads from it without a null
-            // check.
+            // Stays null unless both ids are non-empty; the model then keeps its default values.
             Product dbProduct = null;
 
             if (productId != Guid.Empty &&
@@ -126,7 +125,8 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
                 dbProduct.MerchantId = merchantId;
             }
 
-            this.Initialize(dbProduct);
+            if (dbProduct != null)
+                this.Initialize(dbProduct);
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
             if (from.Weight != null)
             { this.Weight = from.Weight.Value; }
             else { this.Weight = 0; }
-            // IsActive is not copied here; TranslateProduct always writes true for it.
+            this.IsActive = from.IsActive;
             this.SupplierReferenceCode = from.SupplierReferenceCode;
             this.IsSample = from.IsSample;
             this.IsOnline = from.IsOnline;
@@ -365,8 +365,7 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
                     prd.IsSample = this.IsSample;
                     prd.IsOnline = this.IsOnline;
                     prd.ProductTypeId = this.TypeId;
-                    // Always saved as active whatever IsActive holds.
-                    prd.IsActive = true;
+                    prd.IsActive = this.IsActive;
 
                     // Each link collection is written before its stale entries are removed, so
                     // entries just written match the view model and stay.

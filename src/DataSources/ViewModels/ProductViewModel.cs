@@ -73,8 +73,8 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
         {
             ProductCatalog productCatalog = null;
 
-            // With an empty catalogue or product id productCatalog stays null, so Initialize
-            // dereferences null and throws.
+            // With an empty catalogue or product id productCatalog stays null and the model keeps
+            // its default values.
             if (catalogId != Guid.Empty && productId != Guid.Empty)
             {
                 Guid[] productCatalogKeys = new Guid[] { catalogId, productId };
@@ -85,7 +85,8 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
                 productCatalog.ProductId = productId;
             }
 
-            Initialize(productCatalog);
+            if (productCatalog != null)
+                Initialize(productCatalog);
         }
 
         private void Initialize(ProductCatalog from)

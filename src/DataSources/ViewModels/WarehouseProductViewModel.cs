@@ -33,8 +33,8 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
         {
             WarehouseProduct warehouseProduct = null;
 
-            // With an empty warehouse or product id warehouseProduct stays null, so Initialize
-            // throws.
+            // With an empty warehouse or product id warehouseProduct stays null and the model keeps
+            // its default values.
             if (warehouseId != Guid.Empty && productId != Guid.Empty)
             {
                 Guid[] productCatalogKeys = new Guid[] { warehouseId, productId };
@@ -45,7 +45,8 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
                 warehouseProduct.WarOiId = warehouseId;
             }
 
-            Initialize(warehouseProduct);
+            if (warehouseProduct != null)
+                Initialize(warehouseProduct);
         }
 
         public WarehouseProductViewModel(WarehouseProduct warehouseProduct)
