@@ -244,7 +244,7 @@ namespace Melreza.WebStore.Extranet.Web.UI
         {
             // Messages are refused once rendering has ended because they could no longer appear in
             // the output.
-            if ((int)this.PageState >= (int)PageState.Rendered)
+            if (this.PageState >= PageState.Rendered)
             {
                 throw new Exception("can't add message after rendering");
             }
