@@ -95,9 +95,9 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
             ProductId = from.ProductId;
             // The catalogue is loaded twice, once for the code and once for the localizations;
             // CatalogName itself is never filled here.
-            CatalogCode = GetCatalogName(from.CatalogId).Code;
+            CatalogCode = GetCatalog(from.CatalogId).Code;
 
-            Localizations = GetLocalizations(GetCatalogName(from.CatalogId).Localizations.Cast<CatalogLocalized>().ToList());
+            Localizations = GetLocalizations(GetCatalog(from.CatalogId).Localizations.Cast<CatalogLocalized>().ToList());
         }
 
         private LocalizedCollection<LocalizedCatalogViewModel> GetLocalizations(List<CatalogLocalized> from)
@@ -118,7 +118,7 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
             return new LocalizedCollection<LocalizedCatalogViewModel>(localeList);
         }
 
-        private Catalog GetCatalogName(Guid catalogId)
+        private Catalog GetCatalog(Guid catalogId)
         {
             Catalog catalog = new Catalog(catalogId, K_SECTION_APPLICATION);
 

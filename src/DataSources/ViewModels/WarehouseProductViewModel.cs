@@ -37,8 +37,8 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
             // its default values.
             if (warehouseId != Guid.Empty && productId != Guid.Empty)
             {
-                Guid[] productCatalogKeys = new Guid[] { warehouseId, productId };
-                warehouseProduct = new WarehouseProduct(productCatalogKeys, K_SECTION_APPLICATION);
+                Guid[] warehouseProductKeys = new Guid[] { warehouseId, productId };
+                warehouseProduct = new WarehouseProduct(warehouseProductKeys, K_SECTION_APPLICATION);
                 // The requested keys are written back so the model reports them even when no row
                 // was found.
                 warehouseProduct.ProductId = productId;
