@@ -327,11 +327,8 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
         {
             List<ZoneViewModel> toret = new List<ZoneViewModel>();
 
-            foreach (var item in from)
+            foreach (Zone zone in from)
             {
-                Zone zone;
-
-                zone=(Zone)item;
                 ZoneViewModel viewmodel = EmitMapper.ObjectMapperManager.DefaultInstance.GetMapper<Zone, ZoneViewModel>().Map(zone);
                 toret.Add(viewmodel);
             }
@@ -343,11 +340,8 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
         {
             List<ZoneCatalogViewModel> toret = new List<ZoneCatalogViewModel>();
 
-            foreach (var item in from)
+            foreach (ZoneCatalog zone in from)
             {
-                ZoneCatalog zone;
-
-                zone=(ZoneCatalog)item;
                 ZoneCatalogViewModel viewmodel = EmitMapper.ObjectMapperManager.DefaultInstance.GetMapper<ZoneCatalog, ZoneCatalogViewModel>().Map(zone);
                 toret.Add(viewmodel);
             }
@@ -360,11 +354,8 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
 
             List<LocalizedCatalogViewModel> toret = new List<LocalizedCatalogViewModel>();
 
-            foreach (var item in from)
+            foreach (CatalogLocalized catalogLocalized in from)
             {
-                CatalogLocalized catalogLocalized;
-
-                catalogLocalized = (CatalogLocalized)item;
                 LocalizedCatalogViewModel viewmodel = EmitMapper.ObjectMapperManager.DefaultInstance.GetMapper<CatalogLocalized, LocalizedCatalogViewModel>().Map(catalogLocalized);
                 toret.Add(viewmodel);
             }

@@ -120,9 +120,7 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
 
         private Catalog GetCatalog(Guid catalogId)
         {
-            Catalog catalog = new Catalog(catalogId, K_SECTION_APPLICATION);
-
-            return catalog;
+            return new Catalog(catalogId, K_SECTION_APPLICATION);
         }
     }
 
