@@ -311,15 +311,15 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
         /// <returns>Liste des identifiants des catalogCategories associé ae produit</returns>
         private List<Guid> GetCatalogCategories(CatalogCategoryProductClass from)
         {
-            List<Guid> l = new List<Guid>();
+            List<Guid> catalogCategoryIds = new List<Guid>();
 
             // An empty collection gives an empty list, not null, so Save can loop over it.
             foreach(CatalogCategoryProduct c in from)
             {
-                l.Add(c.CatOiId);
+                catalogCategoryIds.Add(c.CatOiId);
             }
 
-            return l;
+            return catalogCategoryIds;
         }
 
         /// <summary>
@@ -447,7 +447,6 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
             ProductCatalog prdCat;
             foreach (ProductCatalogViewModel p in this.CatalogsProduct)
             {
-                prdCat = null;
                 // Key order is (CatalogId, ProductId), matching the two values set just below.
                 Guid[] ids = { p.CatalogId, p.ProductId };
 
@@ -593,17 +592,17 @@ namespace Melreza.WebStore.Extranet.Web.DataSources.ViewModels
 
                 object[] ids = { c.CatOiId, c.ProductId };
 
-                bool b = false;
+                bool isSelected = false;
 
                 // Linear search: a link is kept when its category id is anywhere in the selected
                 // list, and duplicates in that list have no further effect.
                 foreach(Guid guid in from)
                 {
                     if(guid.Equals(g))
-                        b = true;
+                        isSelected = true;
                 }
 
-                if(!b)
+                if(!isSelected)
                     toDelete.Add(ids);
             }
 
