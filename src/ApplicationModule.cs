@@ -15,7 +15,7 @@ namespace Melreza.WebStore.Extranet.Web
     {
         private const string K_SECTION_NAME = "APPLICATION";
 
-        #region IModule Members
+        #region IHttpModule Members
 
         public void Dispose()
         {
